@@ -1,0 +1,5 @@
+public enum AchievementStateType
+{
+	Close,
+	Clear,
+}

@@ -1,0 +1,7 @@
+public class BaseAchievementData
+{
+	public AchievementStateType achievementState
+	{
+		get { throw new System.NotImplementedException("issue 7"); }
+	}
+}

@@ -1,0 +1,10 @@
+public enum BuildingType
+{
+	Street,
+	Barrack,
+	Forge,
+	HallOfFame,
+	Pub,
+	BlackMarket,
+	Gate,
+}

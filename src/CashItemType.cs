@@ -1,0 +1,7 @@
+public enum CashItemType
+{
+	None,
+	Sefirah500,
+	Sefirah1100,
+	Sefirah1700,
+}

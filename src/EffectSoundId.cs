@@ -1,0 +1,4 @@
+public enum EffectSoundId
+{
+	Btn_01,
+}

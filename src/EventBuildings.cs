@@ -1,0 +1,8 @@
+public enum EventBuildings
+{
+	Barrack,
+	Forge,
+	HallOfFame,
+	Pub,
+	BlackMarket,
+}

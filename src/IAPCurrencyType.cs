@@ -1,0 +1,7 @@
+public enum IAPCurrencyType
+{
+	Dollar,
+	Won,
+	Yen,
+	Yuan,
+}

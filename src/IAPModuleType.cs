@@ -1,0 +1,9 @@
+public enum IAPModuleType
+{
+	None,
+	Google,
+	Nstore,
+	Olleh,
+	Tstore,
+	Uplus,
+}

@@ -1,0 +1,4 @@
+public interface IBattleTimerCallback
+{
+	void TimeComplete();
+}

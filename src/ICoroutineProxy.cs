@@ -1,0 +1,5 @@
+public interface ICoroutineProxy
+{
+	void CoroutineProxyCallback(string methodName);
+	void CoroutineProxyCallback(string methodName, object paramData);
+}

@@ -1,0 +1,7 @@
+public enum LanguageType
+{
+	English,
+	Korean,
+	Japanese,
+	Chinese,
+}

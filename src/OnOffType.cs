@@ -1,0 +1,5 @@
+public enum OnOffType
+{
+	Off,
+	On,
+}

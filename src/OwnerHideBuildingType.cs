@@ -1,0 +1,7 @@
+public enum OwnerHideBuildingType
+{
+	Forge,
+	Pub,
+	HallOfFame,
+	BlackMarket,
+}

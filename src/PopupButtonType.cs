@@ -1,0 +1,5 @@
+public enum PopupButtonType
+{
+	Yes,
+	No,
+}

@@ -1,0 +1,6 @@
+public enum SceneType
+{
+	Main,
+	StageSelect,
+	Town,
+}

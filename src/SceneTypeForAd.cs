@@ -1,0 +1,8 @@
+public enum SceneTypeForAd
+{
+	None,
+	Main,
+	Loading,
+	TownStreet,
+	BlackMarket,
+}

@@ -1,0 +1,5 @@
+public enum StageOpenType
+{
+	Close,
+	Open,
+}

@@ -1,0 +1,5 @@
+public enum StageSelectAreaType
+{
+	AreaSelect,
+	YGArea,
+}

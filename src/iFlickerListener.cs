@@ -1,0 +1,4 @@
+public interface iFlickerListener
+{
+	void FlickingComplete();
+}
