@@ -2,4 +2,8 @@ using UnityEngine;
 
 public class BarrackController : BuildingController
 {
+	protected override string buildingName
+	{
+		get { return "Barrack"; }
+	}
 }

@@ -1,13 +1,40 @@
 using System.Collections.Generic;
 
+/// <summary>
+/// Analytics events through Flurry.
+/// </summary>
 public class CRFlurryManager
 {
+	private static CRFlurryManager _instance = null;
+
+	#region properties
 	public static CRFlurryManager instance
 	{
-		get { throw new System.NotImplementedException("issue 7"); }
+		get
+		{
+			if( _instance == null )
+			{
+				_instance = new CRFlurryManager();
+			}
+			return _instance;
+		}
+	}
+	#endregion
+
+	#region public methods
+	public void LogEvent(string eventName, Dictionary<string, string> parameters, bool timed)
+	{
+		FlurryAnalytics.logEvent(eventName, parameters, timed);
 	}
 
-	public void LogEvent(string eventName, Dictionary<string, string> parameters, bool timed) { throw new System.NotImplementedException("issue 7"); }
-	public void LogEvent(string eventName, bool timed) { throw new System.NotImplementedException("issue 7"); }
-	public void EndTimedEvent(string eventName) { throw new System.NotImplementedException("issue 7"); }
+	public void LogEvent(string eventName, bool timed)
+	{
+		FlurryAnalytics.logEvent(eventName, null, timed);
+	}
+
+	public void EndTimedEvent(string eventName)
+	{
+		FlurryAnalytics.endTimedEvent(eventName);
+	}
+	#endregion
 }

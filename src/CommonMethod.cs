@@ -1,7 +1,27 @@
+/// <summary>
+/// Helpers shared by the game's screens.
+/// </summary>
 public static class CommonMethod
 {
-	public static string FormatFloatTime(float time, bool showMinute, bool showSecond)
+	/// <summary>
+	/// Whole seconds as two-digit text: "mm:ss" with both, "mm" or the total seconds "ss" alone.
+	/// </summary>
+	public static string FormatFloatTime(float time, bool showMinutes, bool showSeconds)
 	{
-		throw new System.NotImplementedException("issue 4");
+		int totalSeconds = (int)time;
+		string text = string.Empty;
+
+		if( showMinutes )
+		{
+			text = (totalSeconds / 60).ToString("00");
+			totalSeconds %= 60;
+		}
+
+		if( showSeconds )
+		{
+			text += (showMinutes ? ":" : string.Empty) + totalSeconds.ToString("00");
+		}
+
+		return text;
 	}
 }

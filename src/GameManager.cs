@@ -10,11 +10,17 @@ public class GameManager : MonoBehaviour
 
 	private static GameManager _instance = null;
 
+	// The keys of the saves in the stored prefs.
+	private const string COMMON_SAVE_KEY = "CommonSaveData";
+	private const string PROFILE_KEY = "PlayerProfile";
+
 	private CommonSaveData _commonSaveData = null;
 	private PlayerProfile _currentProfile = null;
 	private BuildingType _townSceneArea = BuildingType.Street;
 	private SceneParamData _sceneParam = null;
 	private PopupDialog _selectionPopup = null;
+	private MessagePopup _waitingPopup = null;
+	private MessagePopup _confirmationPopup = null;
 	private OwnerMissing[] _ownerMissingArray = null;
 	private SceneTypeForAd _sceneForAd = SceneTypeForAd.None;
 	private int _spendedPoint = 0;
@@ -27,7 +33,14 @@ public class GameManager : MonoBehaviour
 	#region properties
 	public static GameManager instance
 	{
-		get { throw new System.NotImplementedException("issue 3"); }
+		get
+		{
+			if( _instance == null )
+			{
+				new GameObject("GameManager", typeof(GameManager));
+			}
+			return _instance;
+		}
 	}
 
 	public int commonSaveDataVersion
@@ -52,7 +65,7 @@ public class GameManager : MonoBehaviour
 
 	public BitmapFont LanguageFont
 	{
-		get { throw new System.NotImplementedException("issue 3"); }
+		get { return (BitmapFont)Resources.Load("Fonts/" + _commonSaveData._language, typeof(BitmapFont)); }
 	}
 
 	public PopupDialog selectionPopup
@@ -109,35 +122,128 @@ public class GameManager : MonoBehaviour
 	}
 	#endregion
 
+	#region unity methods
+	// The instance is set first: new CommonSaveData() reads GameManager.instance.
+	void Awake()
+	{
+		_instance = this;
+		DontDestroyOnLoad(gameObject);
+
+		_commonSaveData = Prefs.Load<CommonSaveData>(COMMON_SAVE_KEY);
+		if( _commonSaveData == null )
+		{
+			_commonSaveData = new CommonSaveData();
+		}
+		else if( !_commonSaveData.IsLastestVersion() )
+		{
+			_commonSaveData.UpdateData();
+		}
+
+		_currentProfile = Prefs.Load<PlayerProfile>(PROFILE_KEY);
+		if( _currentProfile == null )
+		{
+			_currentProfile = new PlayerProfile();
+		}
+
+		IAPAdaptor.instance.Init();
+		AdProxy.instance.Init();
+
+		foreach( AdListener listener in AdProxy.instance.listeners )
+		{
+			listener.onLoadPoint += OnLoadPoint;
+			listener.onFailToLoadPoint += OnEndSpendingAdPoint;
+			listener.onFailToSpendPoint += OnEndSpendingAdPoint;
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		QUIT_APP = true;
+	}
+	#endregion
+
 	#region public methods
 	public void SaveProfile()
 	{
-		throw new System.NotImplementedException("issue 3");
+		Prefs.Save(COMMON_SAVE_KEY, _commonSaveData);
+		Prefs.Save(PROFILE_KEY, _currentProfile);
 	}
 
+	// The scene changes at the end of the frame; the param stays for the next scene.
 	public void SceneTransition(SceneParamData param)
 	{
-		throw new System.NotImplementedException("issue 3");
+		_sceneParam = param;
+		TownSceneParamData townParam = param as TownSceneParamData;
+		_townSceneArea = (townParam != null) ? townParam.building : BuildingType.Street;
+		Application.LoadLevel(param.sceneType.ToString());
 	}
 
 	public void ShowWaitingPopup()
 	{
-		throw new System.NotImplementedException("issue 3");
+		HideWaitingPopup();
+		_waitingPopup = new MessagePopup("WaitingPopup", TextManager.GetText("Popup_Waiting"), false, PopupParent());
 	}
 
 	public void HideWaitingPopup()
 	{
-		throw new System.NotImplementedException("issue 3");
+		if( _waitingPopup != null )
+		{
+			_waitingPopup.ReleaseSelf();
+			_waitingPopup = null;
+		}
 	}
 
+	// The title popup answers the town's controller: Yes leaves for Main, No resumes.
 	public void ShowSelectionPopup(SelectionPopupType type)
 	{
-		throw new System.NotImplementedException("issue 3");
+		if( _selectionPopup != null )
+		{
+			_selectionPopup.ReleaseSelf();
+		}
+		_selectionPopup = new PopupDialog(new Rect(-300.0f, -200.0f, 600.0f, 400.0f), PopupDialogType.YesNo, PopupParent());
+		_selectionPopup.SetTownSceneController((TownSceneController)Object.FindObjectOfType(typeof(TownSceneController)));
+		_selectionPopup.SetActivate(true, false);
 	}
 
+	// The points just spent, closed by a tap.
 	public void ShowConfirmationPopup(ConfirmationPopupType type)
 	{
-		throw new System.NotImplementedException("issue 3");
+		if( _confirmationPopup != null )
+		{
+			_confirmationPopup.ReleaseSelf();
+		}
+		string text = string.Format(TextManager.GetText("Popup_SpendAdPoint"), _spendedPoint);
+		_confirmationPopup = new MessagePopup("ConfirmationPopup", text, true, PopupParent());
+	}
+	#endregion
+
+	#region private methods
+	// Popups move with the camera when there is one.
+	private Transform PopupParent()
+	{
+		Camera camera = Camera.main;
+		return (camera != null) ? camera.transform : null;
+	}
+
+	// The ad-point chain: the points loaded are spent at once; onSpendPoint is the town's.
+	private void OnLoadPoint()
+	{
+		int point = AdProxy.instance.GetTotalPoint(_sceneForAd);
+		if( point > 0 )
+		{
+			_spendedPoint = point;
+			AdProxy.instance.SpendPoint(_sceneForAd, point);
+		}
+		else
+		{
+			OnEndSpendingAdPoint();
+		}
+	}
+
+	private void OnEndSpendingAdPoint()
+	{
+		_isSpendingAdPoint = false;
+		HideWaitingPopup();
 	}
 	#endregion
 }

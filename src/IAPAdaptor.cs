@@ -51,7 +51,15 @@ public abstract class IAPAdaptor
 	{
 		if( _instance == null ) 
 		{
-			GoogleIAPAdaptor.CreateSingleInstance();
+			switch( BuildSetting.IAP_MODULE_TYPE )
+			{
+			case IAPModuleType.Nstore:	NstoreIAPAdaptor.CreateSingleInstance();	break;
+			case IAPModuleType.Olleh:	OllehIAPAdaptor.CreateSingleInstance();		break;
+			case IAPModuleType.Tstore:	TstoreIAPAdaptor.CreateSingleInstance();	break;
+			case IAPModuleType.Uplus:	UplusIAPAdaptor.CreateSingleInstance();		break;
+			case IAPModuleType.None:	NoIAPAdaptor.CreateSingleInstance();		break;
+			default:					GoogleIAPAdaptor.CreateSingleInstance();	break;
+			}
 		}
 	}
 

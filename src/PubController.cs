@@ -2,4 +2,8 @@ using UnityEngine;
 
 public class PubController : BuildingController
 {
+	protected override string buildingName
+	{
+		get { return "Pub"; }
+	}
 }

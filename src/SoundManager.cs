@@ -1,12 +1,55 @@
 using UnityEngine;
 
+/// <summary>
+/// Plays the effects while the sound option is On and the scene's music, looping, while the music
+/// option is On.
+/// </summary>
 public class SoundManager : MonoBehaviour
 {
+	private static SoundManager _instance = null;
+
+	private AudioSource _bgmSource = null;
+
+	#region properties
 	public static SoundManager instance
 	{
-		get { throw new System.NotImplementedException("issue 7"); }
+		get
+		{
+			if( _instance == null )
+			{
+				GameObject go = new GameObject("SoundManager", typeof(AudioSource), typeof(SoundManager));
+				DontDestroyOnLoad(go);
+			}
+			return _instance;
+		}
+	}
+	#endregion
+
+	#region public methods
+	public void Play(EffectSoundId id)
+	{
+		if( GameManager.instance.commonSaveData._sound == OnOffType.On )
+		{
+			_bgmSource.PlayOneShot((AudioClip)Resources.Load("Sound/" + id.ToString(), typeof(AudioClip)));
+		}
 	}
 
-	public void Play(EffectSoundId id) { throw new System.NotImplementedException("issue 7"); }
-	public void Play(AudioClip bgm) { throw new System.NotImplementedException("issue 7"); }
+	public void Play(AudioClip bgm)
+	{
+		if( GameManager.instance.commonSaveData._music == OnOffType.On )
+		{
+			_bgmSource.clip = bgm;
+			_bgmSource.loop = true;
+			_bgmSource.Play();
+		}
+	}
+	#endregion
+
+	#region private methods
+	void Awake()
+	{
+		_instance = this;
+		_bgmSource = GetComponent<AudioSource>();
+	}
+	#endregion
 }
