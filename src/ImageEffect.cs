@@ -62,6 +62,11 @@ public class ImageEffect : MonoBehaviour
 
 	public void MoveTo(IEMoveData data)
 	{
+		// The town's title slide still runs after entering a building destroyed the title.
+		if( data.target == null )
+		{
+			return;
+		}
 		_moves[data.target] = data;
 		StartCoroutine(Move(data));
 	}
