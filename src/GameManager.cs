@@ -132,7 +132,10 @@ public class GameManager : MonoBehaviour
 		_commonSaveData = Prefs.Load<CommonSaveData>(COMMON_SAVE_KEY);
 		if( _commonSaveData == null )
 		{
+			// A new save starts with the sound and the music on.
 			_commonSaveData = new CommonSaveData();
+			_commonSaveData._sound = OnOffType.On;
+			_commonSaveData._music = OnOffType.On;
 		}
 		else if( !_commonSaveData.IsLastestVersion() )
 		{

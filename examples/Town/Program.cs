@@ -73,8 +73,12 @@ public static class Program
 				EngineHost.PressKey(KeyCode.Escape);
 				break;
 			case "pause":
+				// A paused player runs no frames.
+				EngineHost.Pause(true);
+				Console.Write(Describe());
+				continue;
 			case "resume":
-				EngineHost.Pause(words[0] == "pause");
+				EngineHost.Pause(false);
 				break;
 			case "frames":
 				EngineHost.RunFrames(int.Parse(argument));
@@ -162,11 +166,15 @@ public static class Program
 				string shown = TextOf(child.Find("Text")) ?? TextOf(child);
 				if (child.gameObject.active && shown != null)
 				{
-					parts.Add(child.name + (child.name == "Title" ? " y " + child.localPosition.y : string.Empty) + " \"" + shown + "\"");
-				}
-				else if (child.gameObject.active && child.name.Contains("Popup"))
-				{
-					parts.Add(child.name);
+					string part = child.name + (child.name == "Title" ? " y " + child.localPosition.y : string.Empty) + " \"" + shown + "\"";
+					foreach (Transform button in child)
+					{
+						if (button.GetComponent<BoxCollider2D>() != null && TextOf(button.Find("Text")) != null)
+						{
+							part += " [" + button.name + "]";
+						}
+					}
+					parts.Add(part);
 				}
 			}
 			Transform display = (building != "Street") ? view.Find("BG_Buildings/" + building + "/Display") : null;
