@@ -33,14 +33,8 @@ public class AchievementManager
 	private AchievementManager()
 	{
 		_achievementDataList = new List<BaseAchievementData>();
-		TextAsset table = (TextAsset)Resources.Load("GameData/AchievementData", typeof(TextAsset));
-		foreach (string line in table.text.Split('\n'))
+		foreach (string[] cells in DataTable.Load("GameData/AchievementData"))
 		{
-			string[] cells = line.TrimEnd('\r').Split('\t');
-			if (cells.Length < 2 || cells[0].StartsWith("#"))
-			{
-				continue;
-			}
 			CharacterType boss = (cells.Length > 2) ? (CharacterType)System.Enum.Parse(typeof(CharacterType), cells[2]) : CharacterType.Orc_Hero;
 			_achievementDataList.Add(new BaseAchievementData(_achievementDataList.Count, cells[0], int.Parse(cells[1]), boss));
 		}

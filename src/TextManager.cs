@@ -21,14 +21,9 @@ public static class TextManager
 	private static void LoadTable()
 	{
 		_table = new Dictionary<string, string[]>();
-		TextAsset asset = (TextAsset)Resources.Load("Text/TextTable", typeof(TextAsset));
-		foreach( string line in asset.text.Split('\n') )
+		foreach( string[] cells in DataTable.Load("Text/TextTable") )
 		{
-			string[] cells = line.TrimEnd('\r').Split('\t');
-			if( cells.Length > 1 )
-			{
-				_table[cells[0]] = cells[1..];
-			}
+			_table[cells[0]] = cells[1..];
 		}
 	}
 }

@@ -49,14 +49,8 @@ public class TownSceneDirector : MonoBehaviour, ITouchInterface
 	void Awake()
 	{
 		_speeches = new List<Speech>();
-		TextAsset table = (TextAsset)Resources.Load("Town/SpeechData", typeof(TextAsset));
-		foreach (string line in table.text.Split('\n'))
+		foreach (string[] cells in DataTable.Load("Town/SpeechData"))
 		{
-			string[] cells = line.TrimEnd('\r').Split('\t');
-			if (cells.Length < 4 || cells[0].StartsWith("#"))
-			{
-				continue;
-			}
 			Speech speech = new Speech();
 			speech._id = cells[0];
 			speech._building = cells[1];
