@@ -196,16 +196,20 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	// The title popup answers the town's controller: Yes leaves for Main, No resumes.
+	// The title popup answers the town's controller: Yes leaves for Main, No resumes. While it is
+	// open, the town's signs and back button are hidden and the street does not scroll.
 	public void ShowSelectionPopup(SelectionPopupType type)
 	{
 		if( _selectionPopup != null )
 		{
 			_selectionPopup.ReleaseSelf();
 		}
+		TownSceneController town = (TownSceneController)Object.FindObjectOfType(typeof(TownSceneController));
 		_selectionPopup = new PopupDialog(new Rect(-300.0f, -200.0f, 600.0f, 400.0f), PopupDialogType.YesNo, PopupParent());
-		_selectionPopup.SetTownSceneController((TownSceneController)Object.FindObjectOfType(typeof(TownSceneController)));
+		_selectionPopup.SetTownSceneController(town);
 		_selectionPopup.SetActivate(true, false);
+		town.BuildingSignTurn(false);
+		Camera.main.GetComponent<DefaultFlicker>().StopFlicking();
 	}
 
 	// The points just spent, closed by a tap.

@@ -259,9 +259,14 @@ public class TownTests
 		Tap("BackButton");
 		Assert.True(GameManager.instance.popupFloating);
 		Assert.NotNull(GameObject.Find("Yes"));
+		Drag(-300.0f);
+		Assert.Equal(0.0f, _camera.position.x);
+		Assert.False(_signs.Find("Barrack").gameObject.active);
+		Assert.False(_camera.Find("BackButton").gameObject.active);
 		Tap("No");
 		Assert.False(GameManager.instance.popupFloating);
 		Assert.True(_signs.Find("Barrack").gameObject.active);
+		Assert.True(_camera.Find("BackButton").gameObject.active);
 		Drag(-100.0f);
 		Assert.Equal(100.0f, _camera.position.x);
 
