@@ -9,9 +9,7 @@ public class AdTests
 	private static GameManager Started(RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		TestHost.Fresh(platform);
-		GameManager manager = GameManager.instance;
-		EngineHost.RunFrames(3);
-		return manager;
+		return TownScene.StartGame();
 	}
 
 	[Fact]

@@ -16,7 +16,6 @@ public class CurrencyIAPAdaptor : IAPAdaptor
 // In-app purchase through IAPAdaptor.instance as the game starts it; the listener's events are recorded.
 public class IAPTests
 {
-	private const string SKU = "com.priteriagames.sefirah.google.iab.sefirah";
 	private List<string> _events = new List<string>();
 
 	private IAPAdaptor Begin(IAPModuleType store)
@@ -46,7 +45,7 @@ public class IAPTests
 	public void GoogleInitQueriesTheStorePricesWhichReplaceTheLocalOnes()
 	{
 		Begin(IAPModuleType.Google);
-		GoogleIAB.SetSkuPrice(SKU + "1100", "₩1,100");
+		GoogleIAB.SetSkuPrice(TestHost.GoogleProductId(1), "₩1,100");
 		Assert.Equal(2200f, CRCashItemData.GetPriceOfCashItem(CashItemType.Sefirah1100));
 
 		Run();
@@ -95,7 +94,7 @@ public class IAPTests
 	{
 		IAPAdaptor iap = Begin(IAPModuleType.Google);
 		Run();
-		GoogleIAB.OwnPurchase(SKU + "1100");
+		GoogleIAB.OwnPurchase(TestHost.GoogleProductId(1));
 		GoogleIAB.PayNextPurchase();
 
 		iap.PurchaseProduct(CashItemType.Sefirah1100);
@@ -126,7 +125,7 @@ public class IAPTests
 		IAPAdaptor iap = Begin(IAPModuleType.Google);
 		Assert.False(iap.RestorePurchase());
 		Run();
-		GoogleIAB.OwnPurchase(SKU + "1700");
+		GoogleIAB.OwnPurchase(TestHost.GoogleProductId(2));
 
 		Assert.True(iap.RestorePurchase());
 		Run();

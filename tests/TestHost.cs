@@ -32,6 +32,13 @@ public static class TestHost
 		BuildSetting.IAP_MODULE_TYPE = IAPModuleType.Google;
 	}
 
+	// The Google store's product id of a pack, as the adaptor holds it.
+	public static string GoogleProductId(int index)
+	{
+		FieldInfo ids = typeof(GoogleIAPAdaptor).GetField("_productIds", BindingFlags.Instance | BindingFlags.NonPublic);
+		return ((string[])ids.GetValue(IAPAdaptor.instance))[index];
+	}
+
 	public static void Tap(Vector3 screenPoint)
 	{
 		EngineHost.TouchDown(screenPoint);

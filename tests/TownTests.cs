@@ -15,6 +15,7 @@ public class TownTests
 	private static TownSceneController Open(Action setup = null, RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		TestHost.Fresh(platform);
+		TownScene.StartGame();
 		if (setup != null)
 		{
 			setup();
@@ -116,6 +117,7 @@ public class TownTests
 		SkipSpeech();
 
 		TestHost.Restart();
+		TownScene.StartGame();
 		TownScene.Build();
 		_director = Camera.main.GetComponent<TownSceneDirector>();
 		EngineHost.RunFrames(5);
@@ -282,6 +284,14 @@ public class TownTests
 		Assert.Equal("Main", Application.loadedLevelName);
 		TestHost.Restart();
 		Assert.Equal(77, Save._ownGolds);
+	}
+
+	[Fact]
+	public void APackOwnedAtTheGoogleStoreIsAddedWhenTheTownOpens()
+	{
+		Open(() => GoogleIAB.OwnPurchase(TestHost.GoogleProductId(1)));
+
+		Assert.Equal(1100, Save._ownSefirahs);
 	}
 
 	[Fact]

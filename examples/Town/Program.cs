@@ -40,9 +40,10 @@ public static class Program
 		}
 
 		EngineHost.Reset(dataPath, platform);
+		GameManager manager = TownScene.StartGame();
 		if (away.Count > 0)
 		{
-			GameManager.instance.ownerMissingArray = away.ToArray();
+			manager.ownerMissingArray = away.ToArray();
 		}
 		TownScene.Build();
 		EngineHost.RunFrames(FRAMES_AFTER_INPUT);

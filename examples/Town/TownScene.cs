@@ -13,6 +13,17 @@ public static class TownScene
 	private static readonly float[] SIGN_X = { 160.0f, 420.0f, 700.0f, 1060.0f, 1400.0f, 1780.0f };
 	private static readonly string[] BUILDINGS = { "Barrack", "Forge", "HallOfFame", "Pub", "BlackMarket" };
 
+	/// <summary>
+	/// The town is never the first scene: the scene before it made GameManager, whose Awake starts
+	/// the store and the ads, and ran frames while their first answers came back.
+	/// </summary>
+	public static GameManager StartGame()
+	{
+		GameManager manager = GameManager.instance;
+		EngineHost.RunFrames(5);
+		return manager;
+	}
+
 	public static TownSceneController Build()
 	{
 		// The camera's children first: its scripts' Awake look them up.
