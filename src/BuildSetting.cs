@@ -10,5 +10,5 @@ public static class BuildSetting
 	public const bool CHECK_ARM = true;
 
 	// The store this build sells through; IAPAdaptor starts its adaptor.
-	public static IAPModuleType IAP_MODULE_TYPE = IAPModuleType.Google;
+	public const IAPModuleType IAP_MODULE_TYPE = IAPModuleType.Google;
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using com.unity3d.player;
 using UnityEngine;
@@ -18,10 +19,14 @@ public class IAPTests
 {
 	private List<string> _events = new List<string>();
 
-	private IAPAdaptor Begin(IAPModuleType store)
+	// The store is made first through its own adaptor, as a build for it would; Google by default.
+	private IAPAdaptor Begin(Action createStore = null)
 	{
 		TestHost.Fresh();
-		BuildSetting.IAP_MODULE_TYPE = store;
+		if (createStore != null)
+		{
+			createStore();
+		}
 		GameManager.instance.ToString();
 		IAPListener listener = IAPAdaptor.instance.listener;
 		listener.onPurchase = () => _events.Add("purchase");
@@ -44,7 +49,7 @@ public class IAPTests
 	[Fact]
 	public void GoogleInitQueriesTheStorePricesWhichReplaceTheLocalOnes()
 	{
-		Begin(IAPModuleType.Google);
+		Begin();
 		GoogleIAB.SetSkuPrice(TestHost.GoogleProductId(1), "₩1,100");
 		Assert.Equal(2200f, CRCashItemData.GetPriceOfCashItem(CashItemType.Sefirah1100));
 
@@ -58,7 +63,7 @@ public class IAPTests
 	[Fact]
 	public void GoogleWithoutBillingSellsNothing()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Google);
+		IAPAdaptor iap = Begin();
 		GoogleIAB.isBillingUnsupported = true;
 		Run();
 
@@ -72,7 +77,7 @@ public class IAPTests
 	[Fact]
 	public void GooglePaidPurchaseIsConsumedAndUnpaidFails()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Google);
+		IAPAdaptor iap = Begin();
 		Run();
 
 		GoogleIAB.PayNextPurchase();
@@ -92,7 +97,7 @@ public class IAPTests
 	[Fact]
 	public void GoogleOwnedPackFoundWhenPurchasingIsConsumedAndAddedFirst()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Google);
+		IAPAdaptor iap = Begin();
 		Run();
 		GoogleIAB.OwnPurchase(TestHost.GoogleProductId(1));
 		GoogleIAB.PayNextPurchase();
@@ -108,7 +113,7 @@ public class IAPTests
 	[Fact]
 	public void GooglePurchaseAskedWhileThePriceQueryRunsWaitsThenRuns()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Google);
+		IAPAdaptor iap = Begin();
 		EngineHost.RunFrames(1);
 		GoogleIAB.PayNextPurchase();
 
@@ -122,7 +127,7 @@ public class IAPTests
 	[Fact]
 	public void GoogleRestoreConsumesAnOwnedPackAndAddsIt()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Google);
+		IAPAdaptor iap = Begin();
 		Assert.False(iap.RestorePurchase());
 		Run();
 		GoogleIAB.OwnPurchase(TestHost.GoogleProductId(2));
@@ -139,7 +144,7 @@ public class IAPTests
 	[Fact]
 	public void NstorePurchaseRecordsThePaymentUntilItCompletesOrIsCancelled()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Nstore);
+		IAPAdaptor iap = Begin(NstoreIAPAdaptor.CreateSingleInstance);
 		UnityPlayerActivity store = UnityPlayer.currentActivity;
 		Assert.Equal("NstoreIAPListener", store.listener);
 
@@ -160,7 +165,7 @@ public class IAPTests
 	[Fact]
 	public void NstoreErrorShowsTheStoreMessageAndLeavesThePaymentForRestore()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Nstore);
+		IAPAdaptor iap = Begin(NstoreIAPAdaptor.CreateSingleInstance);
 
 		iap.PurchaseProduct(CashItemType.Sefirah1700);
 		Run();
@@ -175,7 +180,7 @@ public class IAPTests
 	[Fact]
 	public void NstoreRestoreAddsAPaymentWithAReceiptAndDropsAnUnknownOne()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.Nstore);
+		IAPAdaptor iap = Begin(NstoreIAPAdaptor.CreateSingleInstance);
 		iap.PurchaseProduct(CashItemType.Sefirah500);
 		Run();
 		iap.PurchaseProduct(CashItemType.Sefirah1700);
@@ -192,12 +197,12 @@ public class IAPTests
 	}
 
 	[Theory]
-	[InlineData(IAPModuleType.Olleh, "OllehIAPListener", "0002")]
-	[InlineData(IAPModuleType.Tstore, "TstoreIAPListener", "0901212181")]
-	[InlineData(IAPModuleType.Uplus, "UplusIAPListener", "Q02D10482883")]
-	public void StoreInitsOnceSendsTheProductIdAndItsAnswerRaisesTheEvent(IAPModuleType type, string listener, string productId)
+	[InlineData(typeof(OllehIAPAdaptor), "OllehIAPListener", "0002")]
+	[InlineData(typeof(TstoreIAPAdaptor), "TstoreIAPListener", "0901212181")]
+	[InlineData(typeof(UplusIAPAdaptor), "UplusIAPListener", "Q02D10482883")]
+	public void StoreInitsOnceSendsTheProductIdAndItsAnswerRaisesTheEvent(Type adaptor, string listener, string productId)
 	{
-		IAPAdaptor iap = Begin(type);
+		IAPAdaptor iap = Begin(() => adaptor.GetMethod("CreateSingleInstance").Invoke(null, null));
 		UnityPlayerActivity store = UnityPlayer.currentActivity;
 		iap.Init();
 		Assert.Equal(1, store.initCount);
@@ -219,7 +224,7 @@ public class IAPTests
 	[Fact]
 	public void NoStoreSellsInDollarsAndEveryPurchaseSucceeds()
 	{
-		IAPAdaptor iap = Begin(IAPModuleType.None);
+		IAPAdaptor iap = Begin(NoIAPAdaptor.CreateSingleInstance);
 
 		iap.PurchaseProduct(CashItemType.Sefirah500);
 

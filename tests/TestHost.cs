@@ -29,7 +29,6 @@ public static class TestHost
 			}
 		}
 		GameManager.QUIT_APP = false;
-		BuildSetting.IAP_MODULE_TYPE = IAPModuleType.Google;
 	}
 
 	// The Google store's product id of a pack, as the adaptor holds it.
