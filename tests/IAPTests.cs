@@ -173,8 +173,18 @@ public class IAPTests
 		Assert.Equal(new[] { "fail" }, _events);
 		Assert.Equal("The payment was not made.", UnityPlayer.currentActivity.toast);
 		TestHost.Restart();
+		NstoreIAPAdaptor.CreateSingleInstance();
 		Assert.Equal(1700, Save._purchasedSefirahs[0]);
 		Assert.NotNull(Save._purchaseIds[0]);
+
+		// A payment of a later start does not pay for the earlier unpaid one.
+		UnityPlayer.currentActivity.PayNextPurchase();
+		IAPAdaptor.instance.PurchaseProduct(CashItemType.Sefirah500);
+		Run();
+		Assert.True(IAPAdaptor.instance.RestorePurchase());
+		Run();
+		Assert.Equal(0, Save._ownSefirahs);
+		Assert.Null(Save._purchaseIds[0]);
 	}
 
 	[Fact]

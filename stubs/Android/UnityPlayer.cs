@@ -1,4 +1,5 @@
 // Stand-in of the Korean stores' native side (com.unity3d.player.UnityPlayer.currentActivity): answers by messages to the listener object; a purchase is unpaid unless a test's own call made it pay.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,7 +25,6 @@ namespace com.unity3d.player
 		private string _productId;
 		private string _toast;
 		private string _nextAnswer;
-		private int _paymentCount;
 		private HashSet<string> _paidPayments = new HashSet<string>();
 
 		#region native calls
@@ -63,11 +63,12 @@ namespace com.unity3d.player
 			_nextAnswer = null;
 		}
 
-		// Nstore: the payment's number first, then completed, cancelled or an error.
+		// Nstore: the payment's number first (unique across starts, as the save keeps unpaid ones),
+		// then completed, cancelled or an error.
 		public void purchaseItem(string productId, string price, string itemName)
 		{
 			_productId = productId;
-			string paymentSeq = "payment." + (++_paymentCount);
+			string paymentSeq = "payment." + Guid.NewGuid().ToString("N");
 			Send("OnReceivedPaymentSeq", paymentSeq);
 			if(_nextAnswer == PAID)
 			{
