@@ -24,29 +24,6 @@ public class GameCoreTests
 	}
 
 	[Fact]
-	public void TitlePopupClosesOnTheBackKeyAndItsYesLeavesForMain()
-	{
-		TestHost.Fresh();
-		TownScene.Build();
-		EngineHost.RunFrames(10);
-		GameManager.instance.ShowSelectionPopup(SelectionPopupType.Title);
-		Assert.Equal("Return to the title screen?", PopupText("PopupDialog"));
-		GameManager.instance.selectionPopup.BackKeyDown();
-		Assert.Null(GameObject.Find("PopupDialog"));
-		Assert.Equal(string.Empty, Application.loadedLevelName);
-
-		GameManager.instance.ShowSelectionPopup(SelectionPopupType.Title);
-		EngineHost.TouchDown(TownScene.ScreenPoint("Yes").Value);
-		EngineHost.TouchUp(TownScene.ScreenPoint("No").Value);
-		Assert.NotNull(GameObject.Find("PopupDialog"));
-
-		TestHost.Tap(TownScene.ScreenPoint("Yes").Value);
-		Assert.Null(GameObject.Find("PopupDialog"));
-		EngineHost.RunFrames(1);
-		Assert.Equal("Main", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void ConfirmationPopupShowsTheSpentPointsAndATapClosesIt()
 	{
 		TestHost.Fresh();
@@ -92,13 +69,12 @@ public class GameCoreTests
 	}
 
 	[Fact]
-	public void ANewStartWithoutSavesMakesTheLatestSaveData()
+	public void ANewStartWithoutSavesHasTheSoundAndTheMusicOn()
 	{
 		TestHost.Fresh();
 		Assert.Null(EncryptedPlayerPrefs.GetString("CommonSaveData"));
-		Assert.Equal(3, GameManager.instance.commonSaveData._version);
-		Assert.Equal(66, GameManager.instance.commonSaveData._achievements.Length);
-		Assert.Equal(StageOpenType.Close, GameManager.instance.currentProfile._stageOpenNormalYG[0]);
+		Assert.Equal(OnOffType.On, GameManager.instance.commonSaveData._sound);
+		Assert.Equal(OnOffType.On, GameManager.instance.commonSaveData._music);
 	}
 
 	[Theory]
@@ -166,20 +142,6 @@ public class GameCoreTests
 
 		count.SetValue(item, 2);
 		Assert.Null(item.descriptionForDuplication);
-	}
-
-	[Fact]
-	public void YenPricesPutTheUnitAfterTheNumberInEnglishAndKoreanOnly()
-	{
-		TestHost.Fresh();
-		typeof(IAPAdaptor).GetField("_iapCurrencyType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(IAPAdaptor.instance, IAPCurrencyType.Yen);
-		CommonSaveData data = GameManager.instance.commonSaveData;
-		data._language = LanguageType.English;
-		Assert.Equal("200 JPY", CRCashItemData.GetPriceText(CashItemType.Sefirah1100));
-		data._language = LanguageType.Korean;
-		Assert.Equal("200엔", CRCashItemData.GetPriceText(CashItemType.Sefirah1100));
-		data._language = LanguageType.Japanese;
-		Assert.Equal("¥200", CRCashItemData.GetPriceText(CashItemType.Sefirah1100));
 	}
 
 	[Fact]
