@@ -112,6 +112,12 @@ public class BattleTimer : Dialog, ICoroutineProxy
 	// 스스로 해제
 	public new void ReleaseSelf()
 	{
+		// A running timer is stopped first, so no tick or flash reaches the released texts.
+		if (_isRunning)
+		{
+			Stop();
+		}
+
 		// 참조 객체들
 		_cameraUtil = null;
 

@@ -83,6 +83,16 @@ public class BattleTimerTests
 	}
 
 	[Fact]
+	public void ReleaseWhileRunningEndsTheTicks()
+	{
+		Make();
+		_timer.Start("Wave", 3, true);
+		_timer.ReleaseSelf();
+		EngineHost.RunFrames(120);
+		Assert.False(_timer.isRunning);
+	}
+
+	[Fact]
 	public void TimeFlashesRedWhileRunningAndTakesBackItsColourWhenStopped()
 	{
 		Make();
