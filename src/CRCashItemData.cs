@@ -21,12 +21,14 @@ public sealed class CRCashItemData
 	// 리소스로부터 아이템 설정 가져오기
 	public static List<CashItemData> GetItemSettings()
 	{
-		// Instantiates a copy of the prefab only to read its list; the copy is not destroyed here.
+		// Instantiates a copy of the prefab only to read its list, then destroys the copy.
 		GameObject itemDataObject = (GameObject) GameObject.Instantiate(Resources.Load("GameData/ItemData", typeof(GameObject)));			
 		
 		if(itemDataObject != null)
 		{
-			return itemDataObject.GetComponent<GameDataCollection>()._sefirahCashDataList;
+			List<CashItemData> itemSettings = itemDataObject.GetComponent<GameDataCollection>()._sefirahCashDataList;
+			GameObject.Destroy(itemDataObject);
+			return itemSettings;
 		}
 
 		return null;
