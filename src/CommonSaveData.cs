@@ -153,12 +153,12 @@ public class CommonSaveData
 	{
 		// Convert member variable to newer one.
 		m_DamageView = OnOffType.On;
-		AchievementStateType[] new_achievements = _achievements;
+		AchievementStateType[] oldAchievements = _achievements;
 		_achievements = new AchievementStateType[66];
-		int iCount = new_achievements.Length;
+		int iCount = oldAchievements.Length;
 		for( int i = 0 ; i < iCount ; i ++ )
 		{
-			_achievements[i] = new_achievements[i];
+			_achievements[i] = oldAchievements[i];
 		}
 	}
 

@@ -8,7 +8,7 @@ public class SoundManager : MonoBehaviour
 {
 	private static SoundManager _instance = null;
 
-	private AudioSource _bgmSource = null;
+	private AudioSource _audioSource = null;
 
 	#region properties
 	public static SoundManager instance
@@ -30,7 +30,7 @@ public class SoundManager : MonoBehaviour
 	{
 		if( GameManager.instance.commonSaveData._sound == OnOffType.On )
 		{
-			_bgmSource.PlayOneShot((AudioClip)Resources.Load("Sound/" + id.ToString(), typeof(AudioClip)));
+			_audioSource.PlayOneShot((AudioClip)Resources.Load("Sound/" + id.ToString(), typeof(AudioClip)));
 		}
 	}
 
@@ -38,9 +38,9 @@ public class SoundManager : MonoBehaviour
 	{
 		if( GameManager.instance.commonSaveData._music == OnOffType.On )
 		{
-			_bgmSource.clip = bgm;
-			_bgmSource.loop = true;
-			_bgmSource.Play();
+			_audioSource.clip = bgm;
+			_audioSource.loop = true;
+			_audioSource.Play();
 		}
 	}
 	#endregion
@@ -49,7 +49,7 @@ public class SoundManager : MonoBehaviour
 	void Awake()
 	{
 		_instance = this;
-		_bgmSource = GetComponent<AudioSource>();
+		_audioSource = GetComponent<AudioSource>();
 	}
 	#endregion
 }

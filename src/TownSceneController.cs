@@ -287,15 +287,15 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 	/// time the town loads.
 	/// </summary>
 	public static bool 		m_isBuildingFlag = false;
-	public static bool 	m_isSpeechDeley = false;
+	public static bool 	m_isSpeechDelay = false;
 
 	/// <summary>
-	/// m_NowEventType is the building whose event icon was last turned on. m_NowClockType is the
+	/// m_NowEventType is the building whose event icon was last turned on. m_NowClickType is the
 	/// building last tapped. When the two match, the Android back key inside that building opens
 	/// the title popup instead of leaving.
 	/// </summary>
 	private ButtonType m_NowEventType;
-	private ButtonType m_NowClockType;
+	private ButtonType m_NowClickType;
 	
 	private Dictionary<string, string> _flurryParam;
 	
@@ -473,7 +473,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		GameManager.instance.sceneForAd = SceneTypeForAd.TownStreet;
 		AdProxy.instance.LoadPoint(GameManager.instance.sceneForAd);
 
-		TownSceneController.m_isSpeechDeley = false;
+		TownSceneController.m_isSpeechDelay = false;
 		TownSceneController.m_isBuildingFlag = false;
 	}
 	
@@ -599,10 +599,10 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 							// Inside the building whose event icon is showing, back opens the
 							// title popup, or passes back to a popup already open, instead of
 							// leaving the building.
-							if(m_NowEventType == m_NowClockType && m_NowEventType != ButtonType.Null)
+							if(m_NowEventType == m_NowClickType && m_NowEventType != ButtonType.Null)
 							{
 								if(_gameManager.popupFloating != true)
-									ShowTownPopDig();
+									ShowTownPopupDialog();
 								else
 									_gameManager.selectionPopup.BackKeyDown();
 							}
@@ -627,7 +627,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 						
 						// After leaving the event building without dialogue, the event match is
 						// dropped, so the next back press behaves normally.
-						if(m_NowEventType == m_NowClockType)
+						if(m_NowEventType == m_NowClickType)
 							m_NowEventType = ButtonType.Null;
 					}
 				}
@@ -733,7 +733,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		}
 	}
 	
-	private void HidePopDig()
+	private void HidePopupDialog()
 	{
 		SoundManager.instance.Play(EffectSoundId.Btn_01);
 		_askingPopupDialog.SetActivate(false, false);
@@ -1674,7 +1674,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			{
 				// Set before the owner check, so a blocked entry still records the tapped
 				// building.
-				m_NowClockType = ButtonType.Barrack;
+				m_NowClickType = ButtonType.Barrack;
 				
 				EnterBuildingElseGate();
 				_bgBarrack.SetActiveRecursively(true);
@@ -1688,7 +1688,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			
 		case BuildingType.Forge:
 			{
-				m_NowClockType = ButtonType.Forge;
+				m_NowClickType = ButtonType.Forge;
 				if (IsOwnerMissing(OwnerHideBuildingType.Forge, true))
 				{
 					return;
@@ -1706,7 +1706,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			
 		case BuildingType.HallOfFame:
 			{
-				m_NowClockType = ButtonType.HallOfFame;
+				m_NowClickType = ButtonType.HallOfFame;
 				if (IsOwnerMissing(OwnerHideBuildingType.HallOfFame, true))
 				{
 					return;
@@ -1724,7 +1724,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			
 		case BuildingType.Pub:
 			{
-				m_NowClockType = ButtonType.Pub;
+				m_NowClickType = ButtonType.Pub;
 				// Runs before the owner check, so the Pub alarm clears even when entry is blocked.
 				ClearMercAlarm();
 				
@@ -1751,7 +1751,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			
 		case BuildingType.BlackMarket:
 			{
-				m_NowClockType = ButtonType.BlackMarket;
+				m_NowClickType = ButtonType.BlackMarket;
 				
 				if (IsOwnerMissing(OwnerHideBuildingType.BlackMarket, true))
 				{
@@ -1780,14 +1780,14 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		WaitDirection();
 	}
 	
-	private void ShowTownPopDig() 
+	private void ShowTownPopupDialog() 
 	{
 		GameManager.instance.SaveProfile();
 		
 		_gameManager.ShowSelectionPopup(SelectionPopupType.Title);
 		GameManager.instance.popupFloating = true;
 		
-		TownSceneController.m_isSpeechDeley = true;
+		TownSceneController.m_isSpeechDelay = true;
 	}
 	
 	/// <summary>
@@ -1806,7 +1806,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			_gameManager.ShowSelectionPopup(SelectionPopupType.Title);
 			GameManager.instance.popupFloating = true;
 			
-			TownSceneController.m_isSpeechDeley = true;
+			TownSceneController.m_isSpeechDelay = true;
 			return;
 		}
 		
