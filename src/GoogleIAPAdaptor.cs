@@ -55,7 +55,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
     private List<GooglePurchase> _purchaseList;
 
     // FIX : 구글 IAP > 콜백 수신 처리 조건 : 백키 처리, 중복 수신 방지
-    private bool _isRecievedCB = true;
+    private bool _isReceivedCB = true;
 
     private GoogleIAPAdaptor()
     {
@@ -171,9 +171,9 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
             return false;
 
         // FIX : 구글 IAP > 백키로 구매 취소 시 콜백 수신되지 않음 : 백키 처리, 중복 수신 방지
-        if ( _isRecievedCB == false )
+        if ( _isReceivedCB == false )
         {
-            _isRecievedCB = true;
+            _isReceivedCB = true;
             GameManager.instance.HideWaitingPopup();
             ChangeState(GoogleIAPState.None);
         }
@@ -305,7 +305,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnBillingSupportedEvent()
     {// BillingSupported SetUp 성공 => Init 요청 성공 처리
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         _isInit = true;
         ChangeState(GoogleIAPState.None);
 
@@ -315,14 +315,14 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnBillingNotSupportedEvent(string error)
     {// BillingSupported SetUp 실패 => Init 요청 실패 처리
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         _isInit = false;
         ChangeState(GoogleIAPState.None);
     }
 
     private void OnQueryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
     {// QueryInventory 성공 처리
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         bool doPurchase = true;
         if (purchases != null && 0 < purchases.Count)
         {// 미 소모 아이템 들이 있을 경우(소모 아이템 소모 후 다시 처리해 줘야 됨)
@@ -353,7 +353,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
                 {
                     if (doPurchase)
                     {
-                        _isRecievedCB = false;
+                        _isReceivedCB = false;
                         GoogleIAB.purchaseProduct(_currentProductId, _currentPayload);
                     }
                     else
@@ -383,7 +383,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnQueryInventoryFailedEvent(string error)
     {// QueryInventory 실패 처리
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         switch (_currentState)
         {
             case GoogleIAPState.Purchase:
@@ -400,7 +400,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnPurchaseSucceededEvent(GooglePurchase purchase)
     {// 구매 성공(Consume상품 소모 처리)
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         ChangeState(GoogleIAPState.None);
 
         if (_currentProductId.Equals(purchase.productId))
@@ -419,7 +419,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnPurchaseFailedEvent(string error)
     {// 구매 실패 
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         GameManager.instance.HideWaitingPopup();
         ChangeState(GoogleIAPState.None);
         if (_eventListener.onFailToPurchase != null)
@@ -428,7 +428,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnConsumePurchaseSucceededEvent(GooglePurchase purchase)
     {
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         switch (_currentState)
         {
             case GoogleIAPState.Purchase:
@@ -437,7 +437,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
                     {// 미 소모 아이템 처리 후 구매 ㄱ
                         _purchasedOrderId = null;
                         ProcessConsumeProduct(purchase.productId);
-                        _isRecievedCB = false;
+                        _isReceivedCB = false;
                         GoogleIAB.purchaseProduct(_currentProductId, _currentPayload);
                     }
                 }
@@ -483,7 +483,7 @@ public sealed class GoogleIAPAdaptor : IAPAdaptor
 
     private void OnConsumePurchaseFailedEvent(string error)
     {// 소모 실패
-        _isRecievedCB = true;
+        _isReceivedCB = true;
         switch (_currentState)
         {
             case GoogleIAPState.Purchase:

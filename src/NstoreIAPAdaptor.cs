@@ -19,7 +19,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	private CashItemType _reservedCashItem;
 	private int _currentIndex = -1;
 	private int _restoreIndex = -1;
-	private bool _isRecievedCB = true;
+	private bool _isReceivedCB = true;
 
 	//-------------------------------------------------------------------------------
 	private NstoreIAPAdaptor()
@@ -136,10 +136,10 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 		{
 			return false;
 		}
-		if( _isRecievedCB == false )
+		if( _isReceivedCB == false )
 		{
 			// 서버에서 아직 구매확인이 안된 경우 패치함.
-			_isRecievedCB = true;
+			_isReceivedCB = true;
 			GameManager.instance.HideWaitingPopup();
 			ChangeState( NstoreIAPState.None );
 		}
@@ -215,7 +215,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	//-------------------------------------------------------------------------------
 	private void OnPaymentCompleted(string result)
 	{
-		_isRecievedCB = true;
+		_isReceivedCB = true;
 		if( -1 < _currentIndex )
 		{
 			CommonSaveData data = GameManager.instance.commonSaveData;
@@ -236,7 +236,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	//-------------------------------------------------------------------------------
 	private void OnPaymentCanceled()
 	{
-		_isRecievedCB = true;
+		_isReceivedCB = true;
 		if( -1 < _currentIndex )
 		{
 			CommonSaveData data = GameManager.instance.commonSaveData;
@@ -257,7 +257,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	//-------------------------------------------------------------------------------
 	private void OnError(string result)
 	{
-		_isRecievedCB = true;
+		_isReceivedCB = true;
 		Hashtable json = result.hashtableFromJson();
 		string code = json["code"] as string;
 		switch( _currentState )
@@ -303,7 +303,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	//-------------------------------------------------------------------------------
 	private void OnReceivedReceipt(string result)
 	{
-		_isRecievedCB = true;
+		_isReceivedCB = true;
 		Hashtable json = result.hashtableFromJson();
 		string paymentId = json["paymentSeq"] as string;
 		CommonSaveData data = GameManager.instance.commonSaveData;
@@ -332,7 +332,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 	//-------------------------------------------------------------------------------
 	private void OnReceivedPaymentSeq(string paymentId)
 	{
-		_isRecievedCB = true;
+		_isReceivedCB = true;
 		CommonSaveData data = GameManager.instance.commonSaveData;
 		int iCount = data._purchasedSefirahs.Length;
 		for( int i = 0 ; i < iCount ; i++ )
@@ -344,7 +344,7 @@ public sealed class NstoreIAPAdaptor : IAPAdaptor
 				GameManager.instance.SaveProfile();
 				_currentIndex = i;
 				// 서버 응답 전까지 구매 안됨.
-				_isRecievedCB = false;
+				_isReceivedCB = false;
 				break;
 			}
 		}

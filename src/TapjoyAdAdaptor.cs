@@ -58,9 +58,9 @@ public sealed class TapjoyAdAdaptor : AdAdaptor
 		_moduleType = AdModuleType.Tapjoy;
 
 		// リスナー取得 and コールバック用リスナー作成
-		var adObjecct = new GameObject( "TapjoyAdListener", typeof( TapjoyAdListener ) );
-		_listener = adObjecct.GetComponent<AdListener>();
-		_eventListener = adObjecct.GetComponent<TapjoyAdListener>();
+		var adObject = new GameObject( "TapjoyAdListener", typeof( TapjoyAdListener ) );
+		_listener = adObject.GetComponent<AdListener>();
+		_eventListener = adObject.GetComponent<TapjoyAdListener>();
 
 		//イベント処理の割り当て
 		_eventListener.onConnect += OnConnect;
