@@ -314,8 +314,7 @@ public class BattleTimer : Dialog, ICoroutineProxy
 		}
 
 		// This runs after completion too, so the cleared text is overwritten with the zero time.
-		string durationText = string.Empty;
-		durationText = CommonMethod.FormatFloatTime(_currentTime, true, true);
+		string durationText = CommonMethod.FormatFloatTime(_currentTime, true, true);
 
 		_timerRenderer.text = durationText;
 		_timerShadowRenderer.text = durationText;

@@ -8,7 +8,7 @@ using System;
 public class CashItemData
 {
 	public CashItemType _type;														// 아이템 타입
-	public CashItemCategory _category = 0;											// 아이템 구매 카테고리
+	public CashItemCategory _category = CashItemCategory.None;						// 아이템 구매 카테고리
 	public string _name = null;														// 이름
 	public string _description = null;												// 설명
 	public int _amount;																// 구매시 지급되는 양

@@ -320,9 +320,6 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		_mainCameraTransform = mainCamera.transform;
 		_townSceneDirector = mainCamera.GetComponent<TownSceneDirector>();
 		
-		// Repeats the assignment at 292; the value is the same.
-		_commonTouchInterface = _cameraUtil.commonTouchInterface;
-		
 		_eventIconIndicatorLeft = mainCamera.transform.Find("EventIndicatorLeft").gameObject;
 		_eventIconIndicatorRight = mainCamera.transform.Find("EventIndicatorRight").gameObject;
 		
@@ -332,15 +329,10 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		Transform bgTransform = _bgStreet.transform;
 		(bgTransform.Find("00").GetComponent<SpriteRenderer>()).depth = 88;
 		(bgTransform.Find("01").GetComponent<SpriteRenderer>()).depth = 88;
-		LanguageType nowLanguage = GameManager.instance.commonSaveData._language;
 		
 		_buildingSigns = GameObject.Find("BuildingSigns");
 		
-		// All six signs look up their child under the same BuildingSigns root. The separate locals
-		// are the same Transform.
-		Transform BarrackSign = _buildingSigns.transform;
-		
-		Transform textRendererTransform = BarrackSign.Find("Barrack");
+		Transform textRendererTransform = _buildingSigns.transform.Find("Barrack");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		BitmapFontTextRenderer textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -352,9 +344,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform BlackMarketSign = _buildingSigns.transform;
-		
-		textRendererTransform = BlackMarketSign.Find("BlackMarket");
+		textRendererTransform = _buildingSigns.transform.Find("BlackMarket");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -365,9 +355,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform ForgeSign = _buildingSigns.transform;
-		
-		textRendererTransform = ForgeSign.Find("Forge");
+		textRendererTransform = _buildingSigns.transform.Find("Forge");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -378,9 +366,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform GateSign = _buildingSigns.transform;
-
-		textRendererTransform = GateSign.Find("Gate");
+		textRendererTransform = _buildingSigns.transform.Find("Gate");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -391,9 +377,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform HallOfFameSign = _buildingSigns.transform;
-		
-		textRendererTransform = HallOfFameSign.Find("HallOfFame");
+		textRendererTransform = _buildingSigns.transform.Find("HallOfFame");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -404,9 +388,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform PubSign = _buildingSigns.transform;
-		
-		textRendererTransform = PubSign.Find("Pub");
+		textRendererTransform = _buildingSigns.transform.Find("Pub");
 		(textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
 		textRenderer = textRendererTransform.Find("Text").GetComponent<BitmapFontTextRenderer>();
 		(textRendererTransform.Find("TextShadow").GetComponent<BitmapFontTextRenderer>()).font = GameManager.instance.LanguageFont;
@@ -417,7 +399,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		
-		Transform bgBuildings = _mainCameraTransform.transform.Find("BG_Buildings").transform;
+		Transform bgBuildings = _mainCameraTransform.Find("BG_Buildings");
 		
 		_bgBarrack = bgBuildings.Find("Barrack").gameObject;
 		_bgForge = bgBuildings.Find("Forge").gameObject;
@@ -428,7 +410,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		// 타이틀
-		_titleTransform = _mainCameraTransform.transform.Find("Title");
+		_titleTransform = _mainCameraTransform.Find("Title");
 		
 		textRendererTransform = _titleTransform;
 		
@@ -446,8 +428,8 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		_barrackController = _mainCameraTransform.GetComponent<BarrackController>();
 		_forgeController = _mainCameraTransform.GetComponent<ForgeController>();
 		_hallOfFameController = _mainCameraTransform.GetComponent<HallOfFameController>();
-		_pubController = _mainCameraTransform.transform.GetComponent<PubController>();
-		_blackMarketController = _mainCameraTransform.transform.GetComponent<BlackMarketController>();
+		_pubController = _mainCameraTransform.GetComponent<PubController>();
+		_blackMarketController = _mainCameraTransform.GetComponent<BlackMarketController>();
 		_currentBuildingController = null;
 		
 		// The scene starts on the street. Start may still move straight into a building when
@@ -560,8 +542,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 			
 		case SceneState.TouchReceiveAllow:
 			{
-				CommonTouchInterface touchEvent = CameraUtil.instance.commonTouchInterface;
-				touchEvent.AddListener(this);
+				CameraUtil.instance.commonTouchInterface.AddListener(this);
 				
 				_state = SceneState.Running;
 			}
@@ -1173,7 +1154,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 	{
 		_buttons = new List<Button>();
 
-		_backButtonTransform = _mainCameraTransform.transform.Find("BackButton").transform;
+		_backButtonTransform = _mainCameraTransform.Find("BackButton");
 		_backButton = backButtonTransform.gameObject;
 		SpriteRenderer orgImageRenderer = _backButtonTransform.Find("SpriteOrg").GetComponent<SpriteRenderer>();
 		SpriteRenderer selImageRenderer = _backButtonTransform.Find("SpriteSel").GetComponent<SpriteRenderer>();
@@ -1184,7 +1165,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		_buttons.Add(new Button(ButtonType.BackButton, _backButtonTransform, orgImageRenderer, selImageRenderer, null, null));
 		
 		// 광고사이트 연결 버튼
-		_btnOpenAdSiteTf = _mainCameraTransform.transform.Find("Btn_ConnectAdSite").transform;
+		_btnOpenAdSiteTf = _mainCameraTransform.Find("Btn_ConnectAdSite");
 		_btnOpenAdSiteObj = _btnOpenAdSiteTf.gameObject;
 		SpriteRenderer orgOpenAdSiteImageRenderer = _btnOpenAdSiteTf.Find("SpriteOrg").GetComponent<SpriteRenderer>();
 		SpriteRenderer selOpenAdSiteImageRenderer = _btnOpenAdSiteTf.Find("SpriteSel").GetComponent<SpriteRenderer>();
@@ -1201,7 +1182,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 		
 		
 		// 리더보드 버튼
-		_btnShowLeaderboardTf = _mainCameraTransform.transform.Find("Btn_Leaderboard").transform;
+		_btnShowLeaderboardTf = _mainCameraTransform.Find("Btn_Leaderboard");
 		_btnShowLeaderboardObj = _btnShowLeaderboardTf.gameObject;
 		SpriteRenderer orgShowLeaderboardImageRenderer = _btnShowLeaderboardTf.Find("SpriteOrg").GetComponent<SpriteRenderer>();
 		SpriteRenderer selShowLeaderboardImageRenderer = _btnShowLeaderboardTf.Find("SpriteSel").GetComponent<SpriteRenderer>();
@@ -1739,8 +1720,7 @@ public class TownSceneController : MonoBehaviour, iFlickerListener, IImageEffect
 				_currentBuildingController = _pubController;
 				
 				// 술집 방문횟수 누적 
-				int countup = 1;
-				_gameManager.commonSaveData._pubVisitCount += countup;
+				_gameManager.commonSaveData._pubVisitCount++;
 				AchievementManager.instance.CheckBuildingVisitCount();
 				CRLog.Log("NEW ACHIEVEMENT [Drunken Mercenary]");				
 				

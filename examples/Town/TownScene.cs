@@ -99,7 +99,7 @@ public static class TownScene
 				BoxCollider2D box = target.GetComponent<BoxCollider2D>();
 				Vector3 centre = (box != null) ? new Vector3(box.center.x, box.center.y) : Vector3.zero;
 				Vector3 point = target.transform.position + centre - camera.transform.position;
-				return (point.x >= 0.0f && point.x <= 960.0f && point.y >= 0.0f && point.y <= 640.0f) ? point : (Vector3?)null;
+				return (point.x >= 0.0f && point.x <= 960.0f && point.y >= 0.0f && point.y <= 640.0f) ? point : null;
 			}
 		}
 		return null;
