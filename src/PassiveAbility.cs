@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// 패시브 스킬. Init readies its values from the settings; ReleaseSelf drops them.
+/// 패시브 스킬. Init marks it initialised; ReleaseSelf clears the mark.
 /// </summary>
 [Serializable]
 public class PassiveAbility

@@ -135,7 +135,7 @@ namespace com.unity3d.player
 			_nextAnswer = CANCELED;
 		}
 
-		// The store received this payment although the game never heard of it.
+		// The store completed this payment although the game never heard that it did.
 		public void ConfirmPayment(string paymentSeq)
 		{
 			_paidPayments.Add(paymentSeq);

@@ -14,7 +14,7 @@ namespace Prime31
 	}
 }
 
-public static class Prime31StringExtensions
+public static class MiniJsonExtensions
 {
 	// Objects become Hashtables, arrays ArrayLists, numbers doubles.
 	public static Hashtable hashtableFromJson(this string json)

@@ -108,7 +108,7 @@ public static class TapjoyPlugin
 		_isOfferWallShown = true;
 	}
 
-	// The service answers only once connected.
+	// The points come back only once connected; before that the answer is an error.
 	public static void GetTapPoints()
 	{
 		if(_isConnected)
